@@ -43,6 +43,7 @@ public class DressingItemManager : MonoBehaviour
 			}
 		} else if (InventoryController.canPurchase(selectedDressType, index) == false) {
 			Tooltip.getInstance (transform.GetChild (0)).Configure ("You don't have enough coins to buy this item.\nTouch + button on coins meter to add more coins.", Tooltip.Orientation.BOTTOM_RIGHT).Show (rt.position, 0.1f, true);
+			return;
 		} else {
 			InventoryController.purchaseItem (selectedDressType, index);
 			// First child of the button is the price badge, hidden once the item is owned.
@@ -54,7 +55,7 @@ public class DressingItemManager : MonoBehaviour
 			particleEffect.transform.position = GetComponent<DressingScene>().coinPlaceHolder.position;
 			Destroy (particleEffect, 4f);
 		}
-		// Runs after every branch, so even a click with too few coins counts the type as tried.
+		// Runs once an item is worn; a click with too few coins returned above and counts nothing.
 		if (progressTrackerList.Contains (selectedDressType) == false) {
 			progressTrackerList.Add (selectedDressType);
 			int totalDressingTypes = Enum.GetNames (typeof(DressingCharacter.DressType)).Length;
@@ -102,12 +103,12 @@ public class DressingItemManager : MonoBehaviour
 		// visible.
 		HideSubGrid().OnComplete (() => {
 			changeSubGrid (selectedSprites, selectedDressType);
-		});
 
-		// The delay lets the hide finish first; on arrival a downward fling animates the list
-		// scrolling.
-		ShowSubGrid().SetDelay (0.35f).OnComplete (() => {
-			subGridTransform.GetComponent<ScrollRect> ().velocity = Vector2.down * 2000;
+			// Shown only once the hide is done; on arrival a downward fling animates the list
+			// scrolling.
+			ShowSubGrid().OnComplete (() => {
+				subGridTransform.GetComponent<ScrollRect> ().velocity = Vector2.down * 2000;
+			});
 		});
 
 		// Stops the looping pulse from start-up and settles the pressed button at normal size.
