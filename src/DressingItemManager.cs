@@ -128,7 +128,7 @@ public class DressingItemManager : MonoBehaviour
 		//Create new buttons for the new sprites.
 		int index = 0;
 		foreach (Sprite spr in subGridSprites) {
-			GameObject button = Instantiate (SubGridButtonPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject button = Instantiate (SubGridButtonPrefab, Vector3.zero, Quaternion.identity);
 			button.transform.SetParent(content);
 			button.transform.localScale = Vector3.one;
 			button.GetComponent<Image> ().sprite = spr;

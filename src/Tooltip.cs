@@ -62,8 +62,7 @@ public class Tooltip : MonoBehaviour {
 				this.Invoke ("Hide", 5f);
 		}
 
-		Tweener tween;
-		tween = transform.DOScale (scale, 0.5f).SetEase (Ease.OutBack).SetDelay(wait).OnStart
+		return transform.DOScale (scale, 0.5f).SetEase (Ease.OutBack).SetDelay(wait).OnStart
 		(
 			delegate
 			{
@@ -71,8 +70,6 @@ public class Tooltip : MonoBehaviour {
 				this.transform.position = pos;
 			}
 		);
-
-		return tween;
 	}
 
 	void PlayAppearSound() {
@@ -86,22 +83,19 @@ public class Tooltip : MonoBehaviour {
 		Vector3 v = scale;
 		v.x = 0;
 		
-		Tweener tween;
-		tween = transform.DOScale (v, 0.375f).SetEase (Ease.InBack).OnComplete 
+		return transform.DOScale (v, 0.375f).SetEase (Ease.InBack).OnComplete 
 		(
 			delegate
 			{
 				Destroy(this.gameObject);
 			}
 		);
-
-		return tween;
 	}
 
 	public static Tooltip getInstance(Transform parent)
 	{
 		Transform obj = Resources.Load<Transform> ("Tooltip");
-		Transform pi = (Transform)Instantiate (obj);
+		Transform pi = Instantiate (obj);
 		pi.SetParent (parent);
 		
 		// Zero scale keeps it hidden until Show.

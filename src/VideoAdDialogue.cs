@@ -33,7 +33,7 @@ public class VideoAdDialogue : MonoBehaviour {
 	public static VideoAdDialogue getInstance(Transform parent)
 	{
 		Transform obj = Resources.Load<Transform> ("VideoAdDialogue");
-		Transform pi = (Transform)Instantiate (obj);
+		Transform pi = Instantiate (obj);
 		pi.SetParent (parent);
 		
 		// Stays hidden at zero scale until Show.
