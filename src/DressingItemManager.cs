@@ -19,7 +19,7 @@ public class DressingItemManager : MonoBehaviour
 	void Start () 
 	{
 		progressTrackerList = new List<DressingCharacter.DressType>();
-		showpopupsOfMainGrid ();
+		pulseMainGridButtons ();
 
 		AdController.SharedInstance().CacheRewardedVideos();
 	}
@@ -137,15 +137,15 @@ public class DressingItemManager : MonoBehaviour
 			button.transform.position = pos;
 
 			//Set OnCLickListener for the button
-			int dummy = index;
+			int itemIndex = index;
 			button.GetComponent<Button> ().onClick.AddListener (delegate {
-				OnClickSubGridButton (dummy, button.GetComponent<RectTransform> ());
+				OnClickSubGridButton (itemIndex, button.GetComponent<RectTransform> ());
 			});
 
 			if (InventoryController.isItemPurchased (selectedDressType, index) == false) {
-				Transform coinOriginalsMeter = button.transform.GetChild (0);
-				coinOriginalsMeter.gameObject.SetActive (true);
-				coinOriginalsMeter.GetChild (0).GetComponent<Text> ().text = "" + InventoryController.getPrice(selectedDressType, index);	
+				Transform priceBadge = button.transform.GetChild (0);
+				priceBadge.gameObject.SetActive (true);
+				priceBadge.GetChild (0).GetComponent<Text> ().text = "" + InventoryController.getPrice(selectedDressType, index);	
 			}
 			index++;
 		}
@@ -159,7 +159,7 @@ public class DressingItemManager : MonoBehaviour
 		content.GetComponent<RectTransform> ().sizeDelta = currentSize;
 	}
 
-	private void showpopupsOfMainGrid()
+	private void pulseMainGridButtons()
 	{
 		Transform mainPanel = mainGridTransform.GetChild (0);
 		for (int i = 0; i < mainPanel.childCount; i++) {

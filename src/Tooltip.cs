@@ -95,12 +95,12 @@ public class Tooltip : MonoBehaviour {
 	public static Tooltip getInstance(Transform parent)
 	{
 		Transform obj = Resources.Load<Transform> ("Tooltip");
-		Transform pi = Instantiate (obj);
-		pi.SetParent (parent);
+		Transform instance = Instantiate (obj);
+		instance.SetParent (parent);
 		
 		// Zero scale keeps it hidden until Show.
-		pi.localScale = Vector3.zero;
+		instance.localScale = Vector3.zero;
 		
-		return pi.GetComponent<Tooltip> ();
+		return instance.GetComponent<Tooltip> ();
 	}
 }

@@ -33,12 +33,12 @@ public class VideoAdDialogue : MonoBehaviour {
 	public static VideoAdDialogue getInstance(Transform parent)
 	{
 		Transform obj = Resources.Load<Transform> ("VideoAdDialogue");
-		Transform pi = Instantiate (obj);
-		pi.SetParent (parent);
+		Transform instance = Instantiate (obj);
+		instance.SetParent (parent);
 		
 		// Stays hidden at zero scale until Show.
-		pi.localScale = Vector3.zero;
+		instance.localScale = Vector3.zero;
 		
-		return pi.GetComponent<VideoAdDialogue> ();
+		return instance.GetComponent<VideoAdDialogue> ();
 	}
 }
